@@ -19,7 +19,7 @@ namespace SafeObliterator
         {
             _harmony = new Harmony(PluginGuid);
             _harmony.PatchAll(typeof(IncineratorPatches));
-            Logger.LogInfo("SafeObliterator 1.0.0 loaded.");
+            Logger.LogInfo($"{PluginName} {PluginVersion} loaded.");
         }
 
         private void OnDestroy()

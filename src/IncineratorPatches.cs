@@ -54,8 +54,7 @@ namespace SafeObliterator
 
             // Passing true includes inactive children, so effects that are switched on later are
             // already reset.
-            var aoes = root.GetComponentsInChildren<Aoe>(true);
-            foreach (var aoe in aoes)
+            foreach (var aoe in root.GetComponentsInChildren<Aoe>(true))
             {
                 if (aoe == null || !seen.Add(aoe))
                 {
